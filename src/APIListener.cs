@@ -1,4 +1,4 @@
-using MobbexSDK;
+using ZalmerelSDK;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -9,7 +9,7 @@ namespace Zalmerel
     /// Forwards service callbacks to a single form; callbacks without a handler throw
     /// NotImplementedException when they fire.
     /// </summary>
-    internal class APIListener : IMobbexListener
+    internal class APIListener : IZalmerelListener
     {
         private Form principalForm;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Runtime.CompilerServices;
-using MobbexSDK;
+using ZalmerelSDK;
 using System.Windows.Forms;
 
 namespace Zalmerel
@@ -45,7 +45,7 @@ namespace Zalmerel
 
         private void getCardInformation()
         {
-            MobbexAPIConnector con = new MobbexAPIConnector(new APIListener(this));
+            ZalmerelAPIConnector con = new ZalmerelAPIConnector(new APIListener(this));
             setCredentialsInAPI(con);
 
             con.getInstallments(this.intent_token, this.bin, false);
@@ -112,7 +112,7 @@ namespace Zalmerel
             this.txt_cvv.MaxLength = length;
         }
 
-        private void setCredentialsInAPI(MobbexAPIConnector con)
+        private void setCredentialsInAPI(ZalmerelAPIConnector con)
         {
             // An API key takes precedence; the session token, entity and device GUID are used only
             // when no key was set, and with neither the connector gets no credentials.
@@ -125,7 +125,7 @@ namespace Zalmerel
                 if (this.sessionToken != null)
                 {
                     con.setSessionToken(this.sessionToken);
-                    con.setMobbexEntity(this.mobbexEntity);
+                    con.setZalmerelEntity(this.mobbexEntity);
                     con.setDeviceGUID(this.deviceGuid);
                 }
             }

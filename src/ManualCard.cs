@@ -1,4 +1,4 @@
-using MobbexSDK;
+using ZalmerelSDK;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -195,7 +195,7 @@ namespace Zalmerel
             DialogResult dialogResult = MessageBox.Show(message, title, button, icon);
         }
 
-        private void setCredentialsInAPI(MobbexAPIConnector con)
+        private void setCredentialsInAPI(ZalmerelAPIConnector con)
         {
             // An API key takes precedence. The session token, entity and device are used only when
             // no key was set.
@@ -206,7 +206,7 @@ namespace Zalmerel
             else if (sessionToken != null)
             {
                 con.setSessionToken(this.sessionToken);
-                con.setMobbexEntity(this.mobbexEntity);
+                con.setZalmerelEntity(this.mobbexEntity);
                 con.setDeviceGUID(this.deviceGuid);
             }
         }
@@ -232,7 +232,7 @@ namespace Zalmerel
             // PANlengthRequired. Until that reply arrives, the number is treated as invalid.
             if (txt_cardNumber.Text.Length == 6 || (txt_cardNumber.Text.Length > 6 && PANlengthRequired.Length == 0))
             {
-                MobbexAPIConnector mobbexAPIConnector = new MobbexAPIConnector(new APIListener(this));
+                ZalmerelAPIConnector mobbexAPIConnector = new ZalmerelAPIConnector(new APIListener(this));
                 setCredentialsInAPI(mobbexAPIConnector);
                 mobbexAPIConnector.getInstallments(intentToken, txt_cardNumber.Text, true);
                 this.panOK = false;

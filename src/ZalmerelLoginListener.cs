@@ -1,14 +1,14 @@
 using System;
 using System.Collections.Generic;
-using MobbexSDK;
+using ZalmerelSDK;
 
 namespace Zalmerel
 {
-    internal class MobbexLoginListener : IMobbexLoginListener
+    internal class ZalmerelLoginListener : IZalmerelLoginListener
     {
         private Login form;
 
-        public MobbexLoginListener(Login f)
+        public ZalmerelLoginListener(Login f)
         {
             form = f;
         }

@@ -1,4 +1,4 @@
-using MobbexSDK;
+using ZalmerelSDK;
 using System.Collections.Generic;
 
 namespace Zalmerel
@@ -7,7 +7,7 @@ namespace Zalmerel
     /// Callback sink for the SDK. Each result handler routes to Program by the boolean flag: true
     /// goes to showResult or a flow step, false always goes to showError with the raw payload.
     /// </summary>
-    class MobbexListener : IMobbexListener
+    class ZalmerelListener : IZalmerelListener
     {
         public void onCardTokenCreated(bool result, Dictionary<string, object> data)
         {

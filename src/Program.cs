@@ -44,6 +44,189 @@ namespace Zalmerel
         private static bool goReport = false;
         private static object couponData;
 
+        [STAThread]
+        static void Main(string[] args)
+        {
+            testMode = args.Contains("-test");
+            try
+            {
+                dynamic settings = getSettings();
+                apiKey = isPropertyExist(settings, "apiKey") ? (string)settings.apiKey : null;
+                x_api_key = isPropertyExist(settings, "xApiKey") ? (string)settings.xApiKey : null;
+                x_access_token = isPropertyExist(settings, "xAccessToken") ? (string)settings.xAccessToken : null;
+                zalmerel_entity = isPropertyExist(settings, "entity") ? (string)settings.entity : null;
+                dynamic output = settings.output;
+                outputFolder = output != null && isPropertyExist(output, "folder") ? (string)output.folder : null;
+                outputPrinter = output != null && output.printer != null && isPropertyExist(output.printer, "name") && isPropertyExist(output.printer, "type") ? output.printer : null;
+                if (apiKey == null && (x_api_key == null || x_access_token == null))
+                {
+                    obtainSessionToken();
+                }
+                API = new ZalmerelAPIConnector(listener);
+                setCredentialsInAPI();
+            }
+            catch (Exception ex)
+            {
+                showError(ex.Message);
+                return;
+            }
+
+            Dictionary<string, Object> option = getOperationOption(args);
+            if (option == null)
+            {
+                showError("Operation is not defined correctly");
+                return;
+            }
+            operation = (string)option["operation"];
+            if (!option.ContainsKey("data") || option["data"] == null)
+            {
+                showError("Operation data is not defined");
+                return;
+            }
+            int index = (int)option["index"];
+            try
+            {
+                var data = JsonConvert.DeserializeObject<Dictionary<string, Object>>((string)option["data"]);
+                switch (operation)
+                {
+                    case "cit":
+                        if (!data.ContainsKey("test"))
+                        {
+                            data.Add("test", testMode);
+                        }
+                        API.createCheckout(data);
+                        awaitExecution();
+                        break;
+                    case "cp":
+                        POSMode mode = obtainOperationMode((string)data["input"]);
+                        data.Remove("input");
+                        API.createPOS(mode, data);
+                        awaitExecution();
+                        break;
+                    case "cc":
+                        intent_token = (string)data["it"];
+                        API.createCustomer(intent_token, ((JObject)data["customer"]).ToObject<Dictionary<string, Object>>());
+                        awaitExecution();
+                        break;
+                    case "gi":
+                        intent_token = (string)data["it"];
+                        API.getInstallments(intent_token, data["bin"].ToString(), data.ContainsKey("installments") ? (bool)data["installments"] : true);
+                        awaitExecution();
+                        break;
+                    case "ct":
+                        intent_token = (string)data["it"];
+                        inputType = obtainCardInput(args.Length > index + 2 ? args[index + 2] : null);
+                        if (inputType == CardInput.Form)
+                        {
+                            Dictionary<string, Object> cardData = getManualCardData();
+                            if (cardData == null)
+                            {
+                                showError("Operation cancelled");
+                                break;
+                            }
+                            extraDataToShow = new Dictionary<string, Object>() { { "bin", cardData["bin"] }, { "installment", cardData["installment"] } };
+                            createCardToken(JObject.FromObject(cardData["card"]).ToObject<Dictionary<string, Object>>());
+                            awaitExecution();
+                        }
+                        else if (inputType == CardInput.Reader)
+                        {
+                            readerType = obtainReaderModel(args.Length > index + 3 ? args[index + 3] : null);
+                            userReader("read");
+                            if (readInited)
+                            {
+                                awaitExecution();
+                            }
+                        }
+                        else if (inputType == CardInput.QR)
+                        {
+                            showError("QR input is not available");
+                        }
+                        else
+                        {
+                            createCardToken(data);
+                            awaitExecution();
+                        }
+                        break;
+                    case "co":
+                        intent_token = (string)data["it"];
+                        card_token = (string)((JObject)data["source"])["token"];
+                        operation_installment = (string)data["installment"];
+                        string code = getSecurityCode((string)((JObject)data["source"])["bin"]);
+                        if (code == null)
+                        {
+                            showError("Operation cancelled");
+                            break;
+                        }
+                        API.confirmOperation(intent_token, card_token, operation_installment, code);
+                        awaitExecution();
+                        break;
+                    case "go":
+                        goReport = data.ContainsKey("save") && (bool)data["save"];
+                        API.getOperation((string)data["uid"]);
+                        awaitExecution();
+                        break;
+                    case "gos":
+                        int page = data.ContainsKey("page") ? Convert.ToInt32(data["page"]) : 0;
+                        int limit = data.ContainsKey("limit") ? Convert.ToInt32(data["limit"]) : 10;
+                        data.Remove("page");
+                        data.Remove("limit");
+                        API.getOperations(page, limit, data);
+                        awaitExecution();
+                        break;
+                    case "gr":
+                        API.getOperationByReference((string)data["reference"]);
+                        awaitExecution();
+                        break;
+                    case "ri":
+                        readerType = obtainReaderModel((string)data["reader"]);
+                        userReader("info");
+                        break;
+                    case "ro":
+                        string uid = (string)data["uid"];
+                        API.getOperations(0, 2, new Dictionary<string, Object>() { { "uid", uid } });
+                        awaitExecution();
+                        if (couponData != null)
+                        {
+                            API.createRefundIntent(uid);
+                            awaitExecution();
+                        }
+                        if (intent_token == null)
+                        {
+                            break;
+                        }
+                        if (data.ContainsKey("reader"))
+                        {
+                            inputType = CardInput.Reader;
+                            readerType = obtainReaderModel((string)data["reader"]);
+                            userReader("read");
+                            if (readInited)
+                            {
+                                awaitExecution();
+                            }
+                            if (card_token == null)
+                            {
+                                break;
+                            }
+                        }
+                        API.refundOperation(intent_token, uid, card_token, data.ContainsKey("total") ? Convert.ToDouble(data["total"]) : (double?)null);
+                        awaitExecution();
+                        break;
+                    case "cap":
+                        API.captureOperation((string)data["uid"], Convert.ToDouble(data["total"]));
+                        awaitExecution();
+                        break;
+                    case "gp":
+                        API.listInstallments(Convert.ToDouble(data["total"]));
+                        awaitExecution();
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                showError(ex.Message);
+            }
+        }
+
         static object getSettings()
         {
             try

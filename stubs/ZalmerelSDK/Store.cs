@@ -21,7 +21,8 @@ namespace ZalmerelSDK
 
         internal static JObject Data
         {
-            get { return JObject.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(Store).Assembly.Location), "stub-data.json"))); }
+            // CodeBase, not Location: a test host may run a shadow copy of the dll.
+            get { return JObject.Parse(File.ReadAllText(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Store).Assembly.CodeBase).LocalPath), "stub-data.json"))); }
         }
 
         /// <summary>

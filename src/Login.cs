@@ -65,13 +65,15 @@ namespace Zalmerel
         /// </summary>
         internal void showError(String message)
         {
-            // showError re-enables the button through the toggle, so calling it while the button
-            // is already enabled (a failed local check) disables it instead.
             changeTextControl(txt_error, message);
             changeVisibilityControl(txt_error, true);
             // The label follows the current step, so an error after showPINControls shows
-            // "Autorizar" and not "Ingresar".
-            alternButtonAspect(this.step == "email" ? "Ingresar" : "Autorizar");
+            // "Autorizar" and not "Ingresar". Only a button disabled by a pending request is
+            // toggled back; after a failed local check it is still enabled and keeps its label.
+            if (!btn_login.Enabled)
+            {
+                alternButtonAspect(this.step == "email" ? "Ingresar" : "Autorizar");
+            }
         }
 
 

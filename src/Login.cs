@@ -39,6 +39,10 @@ namespace Zalmerel
 
             // Renderizado de interfaz.
             InitializeComponent();
+            // The window and its hidden controls get their handles here, on the window's thread: Mono makes none
+            // for a hidden control and answers InvokeRequired with false, so showing it from the api's thread
+            // would leave it owned by that thread, unpainted and deaf to keys.
+            foreach (Control c in new Control[] { this, txt_pin_1, txt_pin_2, txt_pin_3, txt_pin_4, txt_error }) { IntPtr handle = c.Handle; }
         }
 
 

@@ -130,12 +130,7 @@ namespace Zalmerel
                         }
                         else if (inputType == CardInput.Reader)
                         {
-                            readerType = obtainReaderModel(args.Length > index + 3 ? args[index + 3] : null);
-                            userReader("read");
-                            if (readInited)
-                            {
-                                awaitExecution();
-                            }
+                            readCardWithReader(args.Length > index + 3 ? args[index + 3] : null);
                         }
                         else if (inputType == CardInput.QR)
                         {
@@ -197,12 +192,7 @@ namespace Zalmerel
                         if (data.ContainsKey("reader"))
                         {
                             inputType = CardInput.Reader;
-                            readerType = obtainReaderModel((string)data["reader"]);
-                            userReader("read");
-                            if (readInited)
-                            {
-                                awaitExecution();
-                            }
+                            readCardWithReader((string)data["reader"]);
                             if (card_token == null)
                             {
                                 break;
@@ -488,6 +478,20 @@ namespace Zalmerel
                 // Waits for the read or info callback to report before closing the reader.
                 awaitExecution();
                 Reader.closeReader();
+            }
+        }
+
+        /// <summary>
+        /// Reads the card with that reader model; the read's token request is awaited only when the
+        /// reader started.
+        /// </summary>
+        static void readCardWithReader(string model)
+        {
+            readerType = obtainReaderModel(model);
+            userReader("read");
+            if (readInited)
+            {
+                awaitExecution();
             }
         }
 

@@ -165,9 +165,12 @@ namespace Zalmerel.Tests
             Click(form, "btn_login");
         }
 
+        /// <summary>
+        /// Types a 3-digit code once the window shows the code's length, as a person reads it first.
+        /// </summary>
         internal static void TypeSecurityCode(Form form)
         {
-            if (form is CVV)
+            if (form is CVV && Find(form, "lbl_cvv_digits").Text != "")
             {
                 Find(form, "txt_cvv").Text = "123";
                 Click(form, "btn_confirm");

@@ -106,7 +106,7 @@ namespace Zalmerel.Tests
                 {
                     number.Text = "450799";
                 }
-                else if (number.Text.Length == 6 && plans.Rows.Count == 3)
+                else if (number.Text.Length == 6 && plans.Rows.Count == 3 && App.Find(form, "lbl_cardDescription").Text != "")
                 {
                     description = App.Find(form, "lbl_cardDescription").Text;
                     number.Text = App.Card;
@@ -139,8 +139,8 @@ namespace Zalmerel.Tests
             {
                 if (form is CVV)
                 {
-                    digits = App.Find(form, "lbl_cvv_digits").Text;
                     App.TypeSecurityCode(form);
+                    digits = App.Find(form, "lbl_cvv_digits").Text;
                 }
             }, "-co", JsonConvert.SerializeObject(new { it, source = new { token, bin = "450799" }, installment = "plan-3" }));
 

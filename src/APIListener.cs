@@ -34,11 +34,16 @@ namespace Zalmerel
         }
 
         /// <summary>
-        /// Shown directly from the callback, with no owner form and no thread marshalling.
+        /// Shown directly from the callback, with no owner form and no thread marshalling. A CVV form
+        /// waits in Load for its lookup, so the error also ends that lookup as a failed one.
         /// </summary>
         public void onError(string message)
         {
             MessageBox.Show(message, "Error al procesar la operación", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            if (principalForm.GetType() == typeof(CVV))
+            {
+                ((CVV)principalForm).setCardInformation(false, null);
+            }
         }
 
         /// <summary>

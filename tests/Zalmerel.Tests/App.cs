@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -70,6 +71,8 @@ namespace Zalmerel.Tests
             // Where Program.getSettings looks: the test host's base directory may lack the trailing separator.
             File.Copy(Path.Combine(Folder, "settings.json"), AppDomain.CurrentDomain.BaseDirectory + "settings.json", true);
             Environment.SetEnvironmentVariable("ZALMEREL_STUB_HOME", Folder);
+            // As in a new process, the wait starts unsignalled: a cancelled run leaves it set.
+            ((System.Threading.AutoResetEvent)typeof(Login).Assembly.GetType("Zalmerel.Program").GetField("resetEvent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Reset();
             TextWriter console = Console.Out;
             var output = new StringWriter();
             Console.SetOut(output);

@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -149,6 +151,33 @@ namespace Zalmerel.Tests
             Assert.Equal("200", (string)operation["status"]["code"]);
             Assert.True(File.Exists(Path.Combine(folder, operation["id"] + ".pdf")));
             Assert.Contains((string)operation["id"], File.ReadAllText(Path.Combine(app.Folder, "printer-caja.txt")));
+        }
+
+        [Fact]
+        public void SecurityCodeWindowClosesWhenItsLookupIsRefused()
+        {
+            var app = new App();
+            string it = app.Checkout();
+            string token = app.CardToken(it);
+            // The windows pass on no x-api-key pair, so the window's lookup is refused.
+            app.Settings(new { xApiKey = "clave", xAccessToken = "acceso" });
+            string data = JsonConvert.SerializeObject(new { it, source = new { token, bin = "450799" }, installment = "plan-3" });
+
+            // The refusal's message box runs on the api's thread while the window's thread waits, so another
+            // thread answers it; the run is given a minute, not for ever.
+            using (new System.Threading.Timer(state =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Error al procesar la operación").ToList())
+                {
+                    box.Invoke(new Action(box.Close));
+                }
+            }, null, 1000, 500))
+            {
+                var run = Task.Run(() => app.RunHere(form => { }, "-co", data));
+
+                Assert.True(run.Wait(60000));
+                Assert.Equal("Operation cancelled", (string)run.Result.Single()["data"]);
+            }
         }
     }
 }

@@ -82,12 +82,20 @@ namespace Zalmerel
             {
                 // The logo is downloaded in a background task so typing is not blocked while it
                 // loads.
+                // It is set on the window's thread, and a logo that can't be had is left out.
                 Task chargeImage = new Task(async () => 
                 {
-                    using (HttpClient client = new HttpClient())
+                    try
                     {
-                        var result = await client.GetStreamAsync(paymentLogoUrl);
-                        paymentImage.BackgroundImage = Image.FromStream(result);
+                        using (HttpClient client = new HttpClient())
+                        {
+                            var result = await client.GetStreamAsync(paymentLogoUrl);
+                            Image logo = Image.FromStream(result);
+                            paymentImage.Invoke(new System.Action(() => { paymentImage.BackgroundImage = logo; }));
+                        }
+                    }
+                    catch (Exception)
+                    {
                     }
                 });
                 chargeImage.Start();

@@ -18,6 +18,8 @@ namespace Zalmerel
         private String[] PANlengthRequired;
         private dynamic paymentInstallments;
         private String installmentReference;
+        // Primeros seis dígitos de la última consulta
+        private String lookupBin;
 
         public ManualCard(string it)
         {
@@ -238,8 +240,10 @@ namespace Zalmerel
             // A lookup fires when exactly six digits are present, and again on every keystroke
             // past six while no valid lengths are known. This keeps retrying until a reply fills
             // PANlengthRequired. Until that reply arrives, the number is treated as invalid.
-            if (txt_cardNumber.Text.Length == 6 || (txt_cardNumber.Text.Length > 6 && PANlengthRequired.Length == 0))
+            // It fires too when the first six digits differ from the last lookup's.
+            if (txt_cardNumber.Text.Length == 6 || (txt_cardNumber.Text.Length > 6 && (PANlengthRequired.Length == 0 || !txt_cardNumber.Text.StartsWith(lookupBin))))
             {
+                lookupBin = txt_cardNumber.Text.Substring(0, 6);
                 ZalmerelAPIConnector mobbexAPIConnector = new ZalmerelAPIConnector(new APIListener(this));
                 setCredentialsInAPI(mobbexAPIConnector);
                 mobbexAPIConnector.getInstallments(intentToken, txt_cardNumber.Text, true);

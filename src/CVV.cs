@@ -11,7 +11,7 @@ namespace Zalmerel
     {
         private String apiKey = null;
         private String sessionToken = null;
-        private String mobbexEntity = null;
+        private String zalmerelEntity = null;
         private String deviceGuid = null;
         private String intent_token = null;
         private String bin = null;
@@ -39,7 +39,7 @@ namespace Zalmerel
         public void setSessionToken(String token, String entity, String device_ID)
         {
             this.sessionToken = token;
-            this.mobbexEntity = entity;
+            this.zalmerelEntity = entity;
             this.deviceGuid = device_ID;
         }
 
@@ -125,7 +125,7 @@ namespace Zalmerel
                 if (this.sessionToken != null)
                 {
                     con.setSessionToken(this.sessionToken);
-                    con.setZalmerelEntity(this.mobbexEntity);
+                    con.setZalmerelEntity(this.zalmerelEntity);
                     con.setDeviceGUID(this.deviceGuid);
                 }
             }

@@ -10,7 +10,7 @@ namespace Zalmerel
 {
     public partial class ManualCard : Form
     {
-        private string apiKey, sessionToken, mobbexEntity, deviceGuid;
+        private string apiKey, sessionToken, zalmerelEntity, deviceGuid;
         private string intentToken;
         public Dictionary<string, object> cardData;
         private bool panOK, nameOK, dateOK, identificationOK;
@@ -36,7 +36,7 @@ namespace Zalmerel
         public void setSessionToken(string token, string entity, string device_ID)
         {
             this.sessionToken = token;
-            this.mobbexEntity = entity;
+            this.zalmerelEntity = entity;
             this.deviceGuid = device_ID;
         }
 
@@ -216,7 +216,7 @@ namespace Zalmerel
             else if (sessionToken != null)
             {
                 con.setSessionToken(this.sessionToken);
-                con.setZalmerelEntity(this.mobbexEntity);
+                con.setZalmerelEntity(this.zalmerelEntity);
                 con.setDeviceGUID(this.deviceGuid);
             }
         }
@@ -244,9 +244,9 @@ namespace Zalmerel
             if (txt_cardNumber.Text.Length == 6 || (txt_cardNumber.Text.Length > 6 && (PANlengthRequired.Length == 0 || !txt_cardNumber.Text.StartsWith(lookupBin))))
             {
                 lookupBin = txt_cardNumber.Text.Substring(0, 6);
-                ZalmerelAPIConnector mobbexAPIConnector = new ZalmerelAPIConnector(new APIListener(this));
-                setCredentialsInAPI(mobbexAPIConnector);
-                mobbexAPIConnector.getInstallments(intentToken, txt_cardNumber.Text, true);
+                ZalmerelAPIConnector zalmerelAPIConnector = new ZalmerelAPIConnector(new APIListener(this));
+                setCredentialsInAPI(zalmerelAPIConnector);
+                zalmerelAPIConnector.getInstallments(intentToken, txt_cardNumber.Text, true);
                 this.panOK = false;
             }
 

@@ -380,7 +380,7 @@ namespace Zalmerel
         {
             // Backspace on a box holding a digit falls through and deletes it normally; on an
             // empty box it clears the previous box and moves focus back there.
-            if ((int)e.KeyChar == 8) // KEY BACKSPACE
+            if (e.KeyChar == (char)Keys.Back)
             {
                 if (txt_pin_2.Text.Length == 1) { return; }
 
@@ -412,7 +412,7 @@ namespace Zalmerel
         /// </summary>
         private void txt_pin_3_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if ((int)e.KeyChar == 8) // KEY BACKSPACE
+            if (e.KeyChar == (char)Keys.Back)
             {
                 if (txt_pin_3.Text.Length == 1) { return; }
 
@@ -444,7 +444,7 @@ namespace Zalmerel
         /// </summary>
         private void txt_pin_4_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if ((int)e.KeyChar == 8) // KEY BACKSPACE
+            if (e.KeyChar == (char)Keys.Back)
             {
                 if (txt_pin_4.Text.Length == 1) { return; }
 

@@ -174,7 +174,7 @@ namespace Zalmerel
                         break;
                     case "ri":
                         readerType = obtainReaderModel((string)data["reader"]);
-                        userReader("info");
+                        useReader("info");
                         break;
                     case "ro":
                         string uid = (string)data["uid"];
@@ -458,7 +458,7 @@ namespace Zalmerel
             }
         }
 
-        static void userReader(string operation)
+        static void useReader(string operation)
         {
             Reader = new ZalmerelReaderConnector(readerType, listener);            
             Reader.initReader();         
@@ -488,7 +488,7 @@ namespace Zalmerel
         static void readCardWithReader(string model)
         {
             readerType = obtainReaderModel(model);
-            userReader("read");
+            useReader("read");
             if (readInited)
             {
                 awaitExecution();

@@ -157,7 +157,7 @@ namespace Zalmerel
                             }
                         }
                     }
-                    catch (ArgumentException ex)
+                    catch (ArgumentException)
                     {
                         showNotification("Confirmar Tarjeta", "El medio de pago no se encuentra habilitado", MessageBoxIcon.Error, MessageBoxButtons.OK);
                     }
@@ -202,7 +202,7 @@ namespace Zalmerel
 
         private void showNotification(String title, String message, MessageBoxIcon icon, MessageBoxButtons button)
         {
-            DialogResult dialogResult = MessageBox.Show(message, title, button, icon);
+            MessageBox.Show(message, title, button, icon);
         }
 
         private void setCredentialsInAPI(ZalmerelAPIConnector con)

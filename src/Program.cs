@@ -249,11 +249,11 @@ namespace Zalmerel
         {
             // Stored credentials are renewed first; only when none exist, or renewal yields
             // nothing, is the login form shown.
-            dynamic settings = Utils.getGredentials();
+            dynamic storedCredentials = Utils.getGredentials();
             dynamic actualCredentials;
-            if(settings != null)
+            if(storedCredentials != null)
             {
-                actualCredentials = renewSession(settings);
+                actualCredentials = renewSession(storedCredentials);
             } else
             {
                 actualCredentials = showLoginForm();

@@ -85,7 +85,7 @@ namespace Zalmerel
                 // The logo is downloaded in a background task so typing is not blocked while it
                 // loads.
                 // It is set on the window's thread, and a logo that can't be had is left out.
-                Task chargeImage = new Task(async () => 
+                Task loadImage = new Task(async () => 
                 {
                     try
                     {
@@ -100,7 +100,7 @@ namespace Zalmerel
                     {
                     }
                 });
-                chargeImage.Start();
+                loadImage.Start();
             }
             else
             {
